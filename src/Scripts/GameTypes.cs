@@ -1,0 +1,23 @@
+namespace Beltenex
+{
+    public enum GameState
+    {
+        UpgradingUnits,
+        Playing,
+        Pause,
+        GameOver
+    }
+
+    public enum Team
+    {
+        Player,
+        AI
+    }
+
+    public enum AI_ActionType
+    {
+        Wait,
+        Spawn,
+        RandomSpawn
+    }
+}
