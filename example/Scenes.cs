@@ -1,5 +1,6 @@
 // The host's part: builds the objects that the scene files of the main menu and of Level1 hold, with their fields set.
 using System.Collections.Generic;
+using System.Linq;
 using Beltenex.EventSystem;
 using UnityEngine;
 using UnityEngine.Events;
@@ -85,6 +86,22 @@ namespace Beltenex.Example
             Engine.Set(gameManager, "m_playerCastleMaterial", new Material { name = "Player banner" });
             Engine.Set(gameManager, "m_AICastleMaterial", aiBanner);
             MakeButton("Start", upgradeUI, gameManager.StartGame);
+        }
+
+        /// <summary>
+        /// The live object of that name
+        /// </summary>
+        public static Transform Find(string name)
+        {
+            return Object.FindObjectsOfType<Transform>().First(t => t.gameObject.name == name);
+        }
+
+        /// <summary>
+        /// Clicks the live button of that name, as the player does
+        /// </summary>
+        public static void Click(string button)
+        {
+            Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
         // The camera and the MusicManager that both scenes hold

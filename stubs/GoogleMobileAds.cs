@@ -10,15 +10,6 @@ namespace GoogleMobileAds.Api
         Bottom
     }
 
-    public class AdSize
-    {
-        public static readonly AdSize Banner = new AdSize();
-    }
-
-    public class AdRequest
-    {
-    }
-
     public class BannerView
     {
         public static BannerView current;
@@ -27,13 +18,13 @@ namespace GoogleMobileAds.Api
         public readonly AdPosition position;
         public bool hidden;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        public BannerView(string adUnitId, AdPosition position)
         {
             this.adUnitId = adUnitId;
             this.position = position;
         }
 
-        public void LoadAd(AdRequest request)
+        public void LoadAd()
         {
             current = this;
             Debug.Log("Banner requested: " + adUnitId + " at " + position);
@@ -61,7 +52,7 @@ namespace GoogleMobileAds.Api
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request)
+        public void LoadAd()
         {
             loaded = true;
             current = this;

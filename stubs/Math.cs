@@ -105,17 +105,9 @@ namespace UnityEngine
         public float b;
         public float a;
 
-        public Color(float r, float g, float b, float a = 1)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
+        public static Color red => new Color { r = 1, a = 1 };
 
-        public static Color red => new Color(1, 0, 0);
-
-        public static Color green => new Color(0, 1, 0);
+        public static Color green => new Color { g = 1, a = 1 };
     }
 
     public struct Rect

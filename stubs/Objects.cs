@@ -86,8 +86,6 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public string tag => gameObject.tag;
-
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -141,11 +139,7 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
 
-        public Transform parent
-        {
-            get => m_parent;
-            set => SetParent(value);
-        }
+        public Transform parent => m_parent;
 
         public int childCount => m_children.Count;
 

@@ -22,8 +22,6 @@ namespace UnityEngine
         public static void InitState(int seed) => s_random = new System.Random(seed);
 
         public static int Range(int minInclusive, int maxExclusive) => s_random.Next(minInclusive, maxExclusive);
-
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)s_random.NextDouble() * (maxInclusive - minInclusive);
     }
 
     public static class Debug

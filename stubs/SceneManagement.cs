@@ -5,9 +5,8 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name { get; internal set; }
-
-        public int buildIndex { get; internal set; }
+        public string name;
+        public int buildIndex;
     }
 
     public enum LoadSceneMode

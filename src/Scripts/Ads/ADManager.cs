@@ -28,8 +28,8 @@ namespace Beltenex
                 m_banner.Destroy();
             }
 
-            m_banner = new BannerView(adUnitId, AdSize.Banner, position);
-            m_banner.LoadAd(new AdRequest());
+            m_banner = new BannerView(adUnitId, position);
+            m_banner.LoadAd();
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Beltenex
 #else
             m_interstitial = new InterstitialAd(Values.ANDROID_INTERSTATIAL_ID);
 #endif
-            m_interstitial.LoadAd(new AdRequest());
+            m_interstitial.LoadAd();
         }
 
         /// <summary>
