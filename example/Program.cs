@@ -34,7 +34,7 @@ namespace Beltenex.Example
 
             while (Time.timeScale > 0)
                 Run(0.1f);
-            Console.WriteLine($"> Castle taken: banner '{Scenes.Find("AICastle").GetComponent<MeshRenderer>().materials[1].name}', LEVEL_Level1 {PlayerPrefs.GetInt("LEVEL_Level1")}, window open {GameObject.FindGameObjectWithTag("LevelCompleteWindow") != null}, overlay '{GUI.lastText}'");
+            Console.WriteLine($"> Castle taken: banner '{Scenes.Find("AICastle").GetComponent<MeshRenderer>().materials[1].name}', LEVEL_Level1 {PlayerPrefs.GetInt("LEVEL_Level1")}, window open {GameObject.FindGameObjectWithTag("LevelCompleteWindow") != null}, time scale {Time.timeScale}, overlay '{GUI.lastText}'");
 
             Scenes.Click("LevelCompleteWindowButton");
             Run(1);

@@ -66,23 +66,20 @@ namespace UnityEngine
         public float z;
         public float w;
 
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        public static Quaternion identity => new Quaternion { w = 1 };
 
         // A turn about y (yaw) after a turn about x (pitch), so that z points along forward
         public static Quaternion LookRotation(Vector3 forward)
         {
             double yaw = Math.Atan2(forward.x, forward.z) / 2;
             double pitch = -Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z)) / 2;
-            return new Quaternion((float)(Math.Cos(yaw) * Math.Sin(pitch)), (float)(Math.Sin(yaw) * Math.Cos(pitch)),
-                (float)(-Math.Sin(yaw) * Math.Sin(pitch)), (float)(Math.Cos(yaw) * Math.Cos(pitch)));
+            return new Quaternion
+            {
+                x = (float)(Math.Cos(yaw) * Math.Sin(pitch)),
+                y = (float)(Math.Sin(yaw) * Math.Cos(pitch)),
+                z = (float)(-Math.Sin(yaw) * Math.Sin(pitch)),
+                w = (float)(Math.Cos(yaw) * Math.Cos(pitch))
+            };
         }
 
         public static Vector3 operator *(Quaternion q, Vector3 v)

@@ -44,6 +44,13 @@ namespace Beltenex.Tests
 
         private static AudioSource Audio(int index) => Singleton<MusicManager>.instance.GetComponents<AudioSource>()[index];
 
+        private static void ClickLoadsTheMenu(string button)
+        {
+            Click(button);
+            Run(0.02f);
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        }
+
         [Fact]
         public void MainMenuOpensAndAfterALevelOnTheLevelsPage()
         {
@@ -144,9 +151,7 @@ namespace Beltenex.Tests
             Assert.Equal("Player banner", CastleBanner);
             Assert.Equal((1, 1), (PlayerPrefs.GetInt("LEVEL_Level1"), PlayerPrefs.GetInt("SHOW_LEVELS")));
             Assert.Equal(("Level complete", 0f), (Audio(0).lastOneShot.name, Time.timeScale));
-            Click("LevelCompleteWindowButton");
-            Run(0.02f);
-            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            ClickLoadsTheMenu("LevelCompleteWindowButton");
         }
 
         [Fact]
@@ -157,9 +162,7 @@ namespace Beltenex.Tests
             Game.StartGame();
             Run(15);
             Assert.Equal(("Level failed", 0f), (Audio(0).lastOneShot.name, Time.timeScale));
-            Click("LevelFailedWindowButton");
-            Run(0.02f);
-            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            ClickLoadsTheMenu("LevelFailedWindowButton");
         }
 
         [Fact]
