@@ -107,19 +107,11 @@ namespace UnityEngine
         public static Color green => new Color { g = 1, a = 1 };
     }
 
+    // Nothing is drawn, so nothing keeps the position
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 }

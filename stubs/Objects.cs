@@ -157,22 +157,16 @@ namespace UnityEngine
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
     }
 
+    // Nothing is laid out, so the size is not kept
     public class RectTransform : Transform
     {
         public enum Axis
         {
-            Horizontal,
-            Vertical
+            Horizontal
         }
-
-        public Vector2 size;
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
-            if (axis == Axis.Horizontal)
-                this.size.x = size;
-            else
-                this.size.y = size;
         }
     }
 }

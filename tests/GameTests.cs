@@ -202,6 +202,10 @@ namespace Beltenex.Tests
             Assert.Same(music, Assert.Single(Object.FindObjectsOfType<MusicManager>()));
             Click("Upgrade");
             Assert.Equal("Upgrade", Audio(1).clip.name);
+            music.musicOn = false;
+            SceneManager.LoadScene(0);
+            Run(0.02f);
+            Assert.False(Audio(0).isPlaying);
         }
 
         [Fact]
@@ -241,7 +245,7 @@ namespace Beltenex.Tests
             protected override void OnSelectionChange(Button item) => reported = item;
         }
 
-        // Both selectors over items 220 apart from contentX, flung at the velocity; returns the generic one
+        // Both selectors over items 220 apart from contentX, flung at the velocity while touched; returns the generic one
         private static Selector Fling(float contentX, int items, float velocity)
         {
             Engine.Reset();
@@ -256,14 +260,24 @@ namespace Beltenex.Tests
                 grid.spacing = new Vector2(20, 0);
                 Engine.Set(selector, "m_scroll", generic);
                 Engine.Set(selector, "m_grid", grid);
-                Engine.Set(selector, "m_touchArea", generic.gameObject.AddComponent<TouchArea>());
-                Engine.Set(generic.gameObject.AddComponent<ScrollSelection>(), "m_scroll", Scroll("Plain", contentX, items));
+                TouchArea touch = generic.gameObject.AddComponent<TouchArea>();
+                Engine.Set(selector, "m_touchArea", touch);
+                ScrollSelection plain = generic.gameObject.AddComponent<ScrollSelection>();
+                Engine.Set(plain, "m_scroll", Scroll("Plain", contentX, items));
+                Engine.Set(plain, "m_touchArea", touch);
             });
             SceneManager.LoadScene(0);
             Engine.Frame(0.02f);
+            Object.FindObjectOfType<TouchArea>().OnPointerDown(null);
             Object.FindObjectsOfType<ScrollRect>().ToList().ForEach(scroll => scroll.velocity = new Vector2(velocity, 0));
             Run(4);
             return selector;
+        }
+
+        private static void Release()
+        {
+            Object.FindObjectOfType<TouchArea>().OnPointerUp(null);
+            Run(1);
         }
 
         private static ScrollRect Scroll(string name, float contentX, int items)
@@ -284,6 +298,8 @@ namespace Beltenex.Tests
         public void ScrollSelectorsCentreTheClosestItemOnceAFlingSlows()
         {
             Selector selector = Fling(0, 5, 700);
+            Assert.NotEqual(640, X("Plain1"), 0);
+            Release();
             Assert.Equal(640, X("Generic1"), 2);
             Assert.Equal(640, X("Plain1"), 2);
             Assert.Equal(Find("Generic1").GetComponent<Button>(), selector.reported);
@@ -358,7 +374,10 @@ namespace Beltenex.Tests
         [Fact]
         public void ScrollSnapPicksOnlyItemsOnScreen()
         {
+            Fling(1300, 2, 2);
+            Release();
             Fling(-640, 8, 2);
+            Release();
             Assert.Equal(640, X("Generic6"), 1);
             Assert.Equal(640, X("Plain6"), 1);
         }

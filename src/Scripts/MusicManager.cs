@@ -51,7 +51,7 @@ public class MusicManager : Beltenex.Singleton<MusicManager>
     {
         get
         {
-            return bool.Parse(PlayerPrefs.GetString("MUSIC_ON", false.ToString()));
+            return bool.Parse(PlayerPrefs.GetString("MUSIC_ON", true.ToString()));
         }
         set
         {
@@ -137,7 +137,10 @@ public class MusicManager : Beltenex.Singleton<MusicManager>
         m_backgroundMusic.loop = true;
         m_backgroundMusic.clip = audio.sound;
         m_backgroundMusic.volume = VolumeMusic;
-        m_backgroundMusic.Play();
+        if (musicOn)
+        {
+            m_backgroundMusic.Play();
+        }
     }
 
     public void PlayBattleMusic()
@@ -146,7 +149,10 @@ public class MusicManager : Beltenex.Singleton<MusicManager>
         m_backgroundMusic.loop = true;
         m_backgroundMusic.clip = audio.sound;
         m_backgroundMusic.volume = VolumeMusic;
-        m_backgroundMusic.Play();
+        if (musicOn)
+        {
+            m_backgroundMusic.Play();
+        }
     }
 
     public void PlayWinSound()

@@ -98,7 +98,10 @@ public class GenericScrollSelector<T> : MonoBehaviour where T : MonoBehaviour
             }
         }
 
-        Focus(index);
+        if (index != -1)
+        {
+            Focus(index);
+        }
     }
 
     /// <summary>

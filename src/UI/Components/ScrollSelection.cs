@@ -11,6 +11,8 @@ public class ScrollSelection : MonoBehaviour
     bool position; //Esta es la que sabe si vamos a mover o no.
     [SerializeField]
     float m_minVelocity = 1f; //Esta es la minima velocidad que tiene que alcanzar para que decida que ha caído
+    [SerializeField]
+    TouchArea m_touchArea;
 
 	// Use this for initialization
 	void Start ()
@@ -30,7 +32,7 @@ public class ScrollSelection : MonoBehaviour
         {
             position = Mathf.Abs(m_scroll.velocity.x) > 0.1f; //EMPEZAMOS
         }
-        if (position) //SI ESTÁ TOCANDO
+        if (!m_touchArea.isTouching && position) //SI NO ESTÁ TOCANDO
         {
             if (Mathf.Abs(m_scroll.velocity.x) <= m_minVelocity)//O SI ESTÁ SOLTANDO
             {
@@ -62,6 +64,10 @@ public class ScrollSelection : MonoBehaviour
                 }
             }
 
+        }
+        if (index == -1)
+        {
+            return;
         }
         // esste seria el item mas cercano ubicado en el centro
         Debug.Log("the closes is " + index);
