@@ -8,7 +8,7 @@ public class ScrollSelection : MonoBehaviour
     RectTransform m_content; //Y aqui esta el principal.
     RectTransform[] m_items;
 
-    bool position; //Esta es la que sabe si vamos a mover o no.
+    bool m_handleCenter; //Esta es la que sabe si vamos a mover o no.
     [SerializeField]
     float m_minVelocity = 1f; //Esta es la minima velocidad que tiene que alcanzar para que decida que ha caído
     [SerializeField]
@@ -28,18 +28,18 @@ public class ScrollSelection : MonoBehaviour
     private void Update() //Esto contará siempre y cuando estemos manteniendo presionado y ese es nuestro controlador de velocidad está
                           //en X mayor a 0.1f, sino no va a ir.
     {
-        if (position == false)
+        if (m_handleCenter == false)
         {
-            position = Mathf.Abs(m_scroll.velocity.x) > 0.1f; //EMPEZAMOS
+            m_handleCenter = Mathf.Abs(m_scroll.velocity.x) > 0.1f; //EMPEZAMOS
         }
-        if (!m_touchArea.isTouching && position) //SI NO ESTÁ TOCANDO
+        if (!m_touchArea.isTouching && m_handleCenter) //SI NO ESTÁ TOCANDO
         {
             if (Mathf.Abs(m_scroll.velocity.x) <= m_minVelocity)//O SI ESTÁ SOLTANDO
             {
                 //Ahora lo que estpy haciendo es decir, vale, parámonos, vamos a irnos en cualquier lado.
                 m_scroll.velocity = Vector2.zero;
                 GetToClosesPoint();
-                position = false;
+                m_handleCenter = false;
             }
         }
 
