@@ -1,4 +1,4 @@
-// The start: loads the main menu and plays a player's path through both scenes, printing what the game's objects show.
+// Loads the main menu and plays a player's path through both scenes, printing what the game's objects show.
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;

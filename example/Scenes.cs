@@ -1,4 +1,4 @@
-// The host's part: builds the objects that the scene files of the main menu and of Level1 hold, with their fields set.
+// Builds the objects that the scene files of the main menu and of Level1 hold, with their fields set.
 using System.Collections.Generic;
 using System.Linq;
 using Beltenex.EventSystem;

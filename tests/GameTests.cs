@@ -13,7 +13,7 @@ using static Beltenex.Example.Scenes;
 
 namespace Beltenex.Tests
 {
-    // The jobs first, one test each, through the example's scenes; then the rules they rest on
+    // One test for each thing the game does, through the example's scenes; then the rules they rest on
     public class GameTests
     {
         private static GameManager Game => ReferencesHolder.gameManager;
